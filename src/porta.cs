@@ -1,0 +1,94 @@
+using UnityEngine;
+
+/// <summary>
+/// Door that swings between 0 and 90 degrees on E and flips back by itself after 6 seconds.
+/// </summary>
+public class porta : MonoBehaviour
+{
+    public GameObject portaGb;
+    public float Xspeed;
+    public bool abertofechado;
+    public AudioSource abre;
+    public AudioSource fecha;
+    public float temp;
+    public bool a;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        // The AudioSource on this object is always used as the opening sound; fecha must be
+        // assigned in the inspector.
+        abre = gameObject.GetComponent<AudioSource>();
+        // a records the starting state, and the timer only counts while the door is away from it.
+        if (!abertofechado)
+        {
+            a = true;
+        }
+        else
+        {
+            a = false;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+        if (abertofechado == true)
+        {
+            if (a)
+            {
+                temp += Time.deltaTime;
+            }
+            portaGb.transform.rotation = Quaternion.Slerp(portaGb.transform.rotation, Quaternion.Euler(0,0,90), Time.deltaTime * Xspeed);
+        }
+        else
+        {
+            
+            if (!a)
+            {
+                temp += Time.deltaTime;
+            }
+
+            // The two negations cancel, so this eases at the same rate as opening.
+            portaGb.transform.rotation = Quaternion.Slerp(portaGb.transform.rotation,Quaternion.Euler(0,0,0), -Time.deltaTime * -Xspeed);
+        }
+        // After 6 seconds away from the starting state it returns to it; both branches play the
+        // closing sound.
+        if (temp >= 6)
+        {
+            if (a)
+            {
+                abertofechado = false;
+                temp = 0;
+                fecha.Play();
+            }
+            else
+            {
+                abertofechado = true;
+                temp = 0;
+                fecha.Play();
+            }
+        }
+    }
+    private void OnTriggerStay2D(Collider2D col)
+    {
+        if (Input.GetKeyDown(KeyCode.E))
+        {
+            abre.Play();
+            Vector3 eulerAngles = portaGb.transform.localEulerAngles;
+
+            // Thresholds of 88 and 3 degrees allow for Slerp never quite reaching 90 or 0, so E
+            // works only once the swing has nearly finished.
+            if(eulerAngles.z>=88 && abertofechado)
+            {
+                abertofechado = false;
+            }
+            if (portaGb.transform.localEulerAngles.z <= 3 && !abertofechado)
+            {
+                abertofechado = true;
+            }
+        }
+        
+    }
+}
