@@ -71,6 +71,8 @@ public class AudioPlayer : MonoBehaviour {
     {
         if (_audio.clip == thisTrack)
         {
+            audioIndex = (audioIndex + 1) % myPlaylist.Length;
+            PlayAudio();
         }
     }
 }

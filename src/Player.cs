@@ -32,14 +32,14 @@ public class Player : MonoBehaviour
     }
     private void FixedUpdate()
     {
-        // && binds before ||, so any horizontal input replays the sound whatever audiotrue is.
-        if (Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0 && audiotrue)
+        // The sound starts once when the player starts to move and once when it stops.
+        if ((Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0) && audiotrue)
         {
             caminhandoAudio.Play();
             Debug.Log("uma");
             audiotrue = false;
         }
-        if (Input.GetAxis("Horizontal") == 0 || Input.GetAxis("Vertical") == 0 && !audiotrue)
+        if (Input.GetAxis("Horizontal") == 0 && Input.GetAxis("Vertical") == 0 && !audiotrue)
         {
             caminhandoAudio.Play();
             audiotrue = true;

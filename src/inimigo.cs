@@ -59,6 +59,7 @@ public class inimigo : MonoBehaviour
                 }
                 this.transform.GetComponent<Collider2D>().enabled = true;
                 transform.position = pontos.transform.GetChild(x).transform.position;
+                this.transform.localEulerAngles = new Vector3(0, 0, rotacao);
                 rayInimigo = false;
                 y += 10;
             }
@@ -116,11 +117,11 @@ public class inimigo : MonoBehaviour
     }
     void EsconderItem()
     {
-        // Takes the last photo collected; with an empty list, index 0 still throws.
+        // Takes the last photo collected; with an empty list there is none to take.
         int x = scriptp.fotos.Count - 1;
         if (x <= -1)
         {
-            x = 0;
+            return;
         }
         else
         {
