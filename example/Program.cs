@@ -69,9 +69,11 @@ public static class Host
                 return null;
             case "mouse":
                 Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]));
+                Frames(1);
                 return null;
             case "goto":
                 player.transform.position = new Vector3(target.transform.position.x, target.transform.position.y);
+                Frames(1);
                 return null;
             case "show":
                 return Show(target);

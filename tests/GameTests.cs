@@ -91,7 +91,7 @@ public class GameTests
     public void PlayerFacesTheMouse()
     {
         Game();
-        Run("mouse 5 0", "wait 0.02");
+        Run("mouse 5 0");
         Assert.Equal(270, Turn("player"), 3);
     }
 
@@ -120,9 +120,9 @@ public class GameTests
     public void ShadowClearsWhileThePlayerIsInIt()
     {
         Game();
-        Run("goto shadow", "wait 0.02");
+        Run("goto shadow");
         Assert.Equal(0, Find("shadow").GetComponent<SpriteRenderer>().color.a);
-        Run("goto door", "wait 0.02");
+        Run("goto door");
         Assert.Equal(1, Find("shadow").GetComponent<SpriteRenderer>().color.a);
     }
 
@@ -131,9 +131,9 @@ public class GameTests
     {
         Game();
         string empty = Enumerable.Range(0, 21).Select(i => "cupboard" + i).First(c => !Find(c).GetComponent<AbrirGaveta>().ativarItem);
-        Run("goto " + empty, "wait 0.02");
+        Run("goto " + empty);
         Assert.True(Find("ehint").activeSelf);
-        Run("goto letter", "wait 0.02");
+        Run("goto letter");
         Assert.Equal((true, false), (Find("spacehint").activeSelf, Find("ehint").activeSelf));
     }
 
@@ -143,7 +143,7 @@ public class GameTests
         Game();
         AbrirGaveta cupboard = Cupboard("photo0");
         BoxCollider2D photo = cupboard.gaveta.transform.GetChild(0).GetComponent<BoxCollider2D>();
-        Run("goto " + cupboard.gameObject.name, "wait 0.02");
+        Run("goto " + cupboard.gameObject.name);
         Assert.False(photo.enabled);
         Run("press E", "wait 4.9");
         Near(cupboard.transform.GetChild(0).position, cupboard.gaveta.transform.position);
@@ -245,7 +245,7 @@ public class GameTests
     {
         Game(true);
         Hold("photo0", "photo1");
-        Run("goto enemy", "wait 0.02");
+        Run("goto enemy");
         Assert.Equal(new[] { Find("photo0") }, Player.fotos);
         Assert.True(Find("photo1").activeSelf);
         Assert.StartsWith("drawer", Find("photo1").transform.parent.gameObject.name);
@@ -273,10 +273,10 @@ public class GameTests
     public void LosingTheLastPhotoReturnsToTheMenuAndAnEmptyHandIsLeftAlone()
     {
         Game(true);
-        Run("goto enemy", "wait 0.04");
+        Run("goto enemy");
         Assert.Equal(1, SceneManager.loaded);
         Hold("photo0");
-        Run("goto letter", "wait 0.02", "goto enemy", "wait 0.04");
+        Run("goto letter", "goto enemy");
         Assert.Equal(0, SceneManager.loaded);
     }
 }
