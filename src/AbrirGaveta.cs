@@ -13,14 +13,23 @@ public class AbrirGaveta : MonoBehaviour
     public bool abertofechad;
     public bool ativarItem;
     float tempo=0;
+    // E pressed since the last physics step, and E that this step's trigger contact may use once.
+    bool apertouE, usarE;
     // Start is called before the first frame update
     void Start()
     {
     }
 
+    private void FixedUpdate()
+    {
+        usarE = apertouE;
+        apertouE = false;
+    }
+
     // Update is called once per frame
     private void Update()
     {
+        apertouE |= Input.GetKeyDown(KeyCode.E);
         // The timer only runs while open, so the drawer shuts 5 seconds after it was opened.
         if (tempo>=5)
         {
@@ -42,6 +51,7 @@ public class AbrirGaveta : MonoBehaviour
         }
         else
         {
+            tempo = 0;
             gaveta.transform.position = Vector3.Lerp(gaveta.transform.position, this.transform.GetChild(1).transform.position, Time.deltaTime * speed);
             if (ativarItem)
             {
@@ -54,7 +64,8 @@ public class AbrirGaveta : MonoBehaviour
     /// </summary>
     private void OnTriggerStay2D(Collider2D col)
     {
-        if (Input.GetKeyDown(KeyCode.E)) {
+        if (usarE) {
+            usarE = false;
             abertofechad = !abertofechad;
         }
     }

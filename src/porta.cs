@@ -12,6 +12,8 @@ public class porta : MonoBehaviour
     public AudioSource fecha;
     public float temp;
     public bool a;
+    // E is read each frame and handed to the next physics step's trigger contact, once.
+    bool apertouE, usarE;
 
     // Start is called before the first frame update
     void Start()
@@ -30,10 +32,16 @@ public class porta : MonoBehaviour
         }
     }
 
+    void FixedUpdate()
+    {
+        usarE = apertouE;
+        apertouE = false;
+    }
+
     // Update is called once per frame
     void Update()
     {
-        
+        apertouE |= Input.GetKeyDown(KeyCode.E);
         if (abertofechado == true)
         {
             if (a)
@@ -73,8 +81,9 @@ public class porta : MonoBehaviour
     }
     private void OnTriggerStay2D(Collider2D col)
     {
-        if (Input.GetKeyDown(KeyCode.E))
+        if (usarE)
         {
+            usarE = false;
             abre.Play();
             Vector3 eulerAngles = portaGb.transform.localEulerAngles;
 
@@ -83,10 +92,12 @@ public class porta : MonoBehaviour
             if(eulerAngles.z>=88 && abertofechado)
             {
                 abertofechado = false;
+                temp = 0;
             }
             if (portaGb.transform.localEulerAngles.z <= 3 && !abertofechado)
             {
                 abertofechado = true;
+                temp = 0;
             }
         }
         

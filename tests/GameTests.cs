@@ -150,9 +150,11 @@ public class GameTests
         Assert.True(photo.enabled);
         Run("wait 1.5");
         Near(cupboard.transform.GetChild(1).position, cupboard.gaveta.transform.position);
-        Run("press E");
+        // A second collider in the trigger; each press toggles once, at the next step.
+        Find("player").AddComponent<BoxCollider2D>();
+        Run("press E", "wait 0.02");
         Assert.True(cupboard.abertofechad);
-        Run("press E");
+        Run("press E", "wait 0.02");
         Assert.False(cupboard.abertofechad);
     }
 
