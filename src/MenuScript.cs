@@ -13,8 +13,8 @@ public class MenuScript : MonoBehaviour
         menu.transform.GetChild(1).GetComponent<Image>().CrossFadeAlpha(0f, 4.0f, false);
         menu.transform.GetChild(2).GetComponent<Image>().CrossFadeAlpha(0f, 4.0f, false);
         menu.transform.GetChild(0).GetComponent<Image>().CrossFadeAlpha(4f, 8.0f, false);
-        // Called by name, so renaming start breaks the menu.
-        Invoke("start", 8.0f);
+        // Called by name, so renaming CarregarJogo breaks the menu.
+        Invoke("CarregarJogo", 8.0f);
     }
 
     public void ExitGame()
@@ -32,7 +32,7 @@ public class MenuScript : MonoBehaviour
         SceneManager.LoadScene(0);
     }
 
-    void start()
+    void CarregarJogo()
     {
         SceneManager.LoadScene(1);
     }

@@ -46,11 +46,11 @@ public class Player : MonoBehaviour
             Debug.Log("duas");
         }
         faceMouse();
-        // Checked every physics step, so at four photos xxx is queued repeatedly; each queued call
-        // schedules fim, which loads the end scene.
+        // Checked every physics step, so at four photos MostrarPortaRetrato is queued
+        // repeatedly; each queued call schedules fim, which loads the end scene.
         if(fotos.Count == 4)
         {
-            Invoke("xxx",2f);
+            Invoke("MostrarPortaRetrato",2f);
         }
     }
     void faceMouse()
@@ -91,8 +91,8 @@ public class Player : MonoBehaviour
                 if (col.gameObject.GetComponent<PegaItem>().retrato)
                 {
                     fotos.Add(col.gameObject);
-                    fotos[fotos.Count-1].gameObject.SetActive(false);
-                    Invoke("xxxx",3f);
+                    fotos[fotos.Count-1].SetActive(false);
+                    Invoke("EsconderPainel",3f);
                     // The drawer no longer manages this item's collider once it is taken.
                     col.GetComponent<PegaItem>().armarioemqueesta.GetComponent<AbrirGaveta>().ativarItem = false;
                 }
@@ -122,13 +122,13 @@ public class Player : MonoBehaviour
     /// <summary>
     /// Hides the pickup panel 3 seconds after a photo is taken.
     /// </summary>
-    void xxxx()
+    void EsconderPainel()
     {
         canvass.transform.GetChild(1).gameObject.SetActive(false);
         canvass.transform.GetChild(0).GetComponent<Image>().CrossFadeAlpha(0f, 1.5f, false);
         canvass.transform.GetChild(0).GetChild(0).GetComponent<Image>().CrossFadeAlpha(0f, 1.5f, false);
     }
-    void xxx()
+    void MostrarPortaRetrato()
     {
         canvass.transform.GetChild(0).GetComponent<Image>().sprite = portaretrato;
         Invoke("fim",3f);
