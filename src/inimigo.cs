@@ -17,7 +17,7 @@ public class inimigo : MonoBehaviour
 
     public bool rayInimigo;
     public float rotacao;
-    int x,y;
+    int ponto,proximoSalto;
     float t;
 
     float angle;
@@ -32,7 +32,7 @@ public class inimigo : MonoBehaviour
         EsconderItem();
         EsconderItem();
         EsconderItem();
-        y = 10;
+        proximoSalto = 10;
     }
     private void Update()
     {
@@ -43,11 +43,11 @@ public class inimigo : MonoBehaviour
         if (scriptp.fotos.Count>0)
         {
             GameOver = true;
-            // Every 10 seconds (y grows by 10) it jumps to one of ten spawn points; point 9 forces
-            // heading 270 and speed 10.
-            if (t >= y) {
-                x = Random.Range(0, 10);
-                if (x==9)
+            // Every 10 seconds (proximoSalto grows by 10) it jumps to one of ten spawn points;
+            // point 9 forces heading 270 and speed 10.
+            if (t >= proximoSalto) {
+                ponto = Random.Range(0, 10);
+                if (ponto==9)
                 {
                     rotacao = 270;
                     speed = 10;
@@ -58,10 +58,10 @@ public class inimigo : MonoBehaviour
                     rotacao = Random.Range(0, 360);
                 }
                 this.transform.GetComponent<Collider2D>().enabled = true;
-                transform.position = pontos.transform.GetChild(x).transform.position;
+                transform.position = pontos.transform.GetChild(ponto).transform.position;
                 this.transform.localEulerAngles = new Vector3(0, 0, rotacao);
                 rayInimigo = false;
-                y += 10;
+                proximoSalto += 10;
             }
         }
         else if(GameOver)
@@ -111,36 +111,32 @@ public class inimigo : MonoBehaviour
         {
             t = 0;
             // Zeroing both counters makes the next Update teleport at once.
-            y = 0;
+            proximoSalto = 0;
             EsconderItem();
         }
     }
     void EsconderItem()
     {
         // Takes the last photo collected; with an empty list there is none to take.
-        int x = scriptp.fotos.Count - 1;
-        if (x <= -1)
+        int ultima = scriptp.fotos.Count - 1;
+        if (ultima <= -1)
         {
             return;
         }
-        else
-        {
-            x = scriptp.fotos.Count - 1;
-        }
-        if (scriptp.fotos[x] != null) {
+        if (scriptp.fotos[ultima] != null) {
             // Picks one of 21 hiding points, each holding a pontosArmarios that names its drawer
             // and cupboard.
-            int XX = Random.Range(0, 21);
-            GameObject son = scriptp.fotos[scriptp.fotos.Count - 1];
-            son.SetActive(true);
-            son.transform.position = pontosFotos.transform.GetChild(XX).transform.position;
-            son.transform.parent = pontosFotos.transform.GetChild(XX).GetComponent<pontosArmarios>().gaveta.transform;
-            son.transform.localPosition = new Vector3(0, 0, -2);
-            son.GetComponent<PegaItem>().armarioemqueesta = pontosFotos.transform.GetChild(XX).GetComponent<pontosArmarios>().armario;
-            scriptp.fotos.Remove(son);
+            int esconderijo = Random.Range(0, 21);
+            GameObject foto = scriptp.fotos[ultima];
+            foto.SetActive(true);
+            foto.transform.position = pontosFotos.transform.GetChild(esconderijo).transform.position;
+            foto.transform.parent = pontosFotos.transform.GetChild(esconderijo).GetComponent<pontosArmarios>().gaveta.transform;
+            foto.transform.localPosition = new Vector3(0, 0, -2);
+            foto.GetComponent<PegaItem>().armarioemqueesta = pontosFotos.transform.GetChild(esconderijo).GetComponent<pontosArmarios>().armario;
+            scriptp.fotos.Remove(foto);
 
             // Marks that cupboard's drawer so its item collider follows open/closed.
-            pontosFotos.transform.GetChild(XX).GetComponent<pontosArmarios>().armario.GetComponent<AbrirGaveta>().ativarItem = true;
+            pontosFotos.transform.GetChild(esconderijo).GetComponent<pontosArmarios>().armario.GetComponent<AbrirGaveta>().ativarItem = true;
         }
     }
 }
