@@ -58,8 +58,7 @@ public class porta : MonoBehaviour
                 temp += Time.deltaTime;
             }
 
-            // The two negations cancel, so this eases at the same rate as opening.
-            portaGb.transform.rotation = Quaternion.Slerp(portaGb.transform.rotation,Quaternion.Euler(0,0,0), -Time.deltaTime * -Xspeed);
+            portaGb.transform.rotation = Quaternion.Slerp(portaGb.transform.rotation,Quaternion.Euler(0,0,0), Time.deltaTime * Xspeed);
         }
         // After 6 seconds away from the starting state it returns to it; both branches play the
         // closing sound.
@@ -85,11 +84,10 @@ public class porta : MonoBehaviour
         {
             usarE = false;
             abre.Play();
-            Vector3 eulerAngles = portaGb.transform.localEulerAngles;
 
             // Thresholds of 88 and 3 degrees allow for Slerp never quite reaching 90 or 0, so E
             // works only once the swing has nearly finished.
-            if(eulerAngles.z>=88 && abertofechado)
+            if(portaGb.transform.localEulerAngles.z>=88 && abertofechado)
             {
                 abertofechado = false;
                 temp = 0;
